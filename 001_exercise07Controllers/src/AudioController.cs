@@ -108,7 +108,7 @@ public class AudioController : ControllerBase
         try
         {
             if (!ModelState.IsValid) return BadRequest(ModelState);
-            var audioDal = _dbContext.Audios.FirstOrDefault(x => x.Id == id);
+            var audioDal = _dbContext.Audios.Include(x => x.AudioTags).ThenInclude(x => x.Tag).FirstOrDefault(x => x.Id == id);
             if (audioDal == null) return NotFound($"Could not find audio with id {id}");
             audioDal.Title = audio.Title;
             audioDal.GenreId = audio.GenreId;
