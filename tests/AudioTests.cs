@@ -41,8 +41,9 @@ public class AudioTests : IClassFixture<AppFactory>
     public async Task SearchFindsTextAnywhereInTheTitle()
     {
         var client = await _factory.LoggedInClient();
-        var posted = await Post(client, "Blue in Green");
-        Assert.Contains((await client.GetFromJsonAsync<List<AudioDto>>("/api/Audio/Search?searchPart=in%20Gre"))!, x => x.Id == posted.Id);
+        var posted = await Post(client, "Blue in Green", "jazz");
+        var found = (await client.GetFromJsonAsync<List<AudioDto>>("/api/Audio/Search?searchPart=in%20Gre"))!.Single(x => x.Id == posted.Id);
+        Assert.Equal(("Jazz", "jazz"), (found.Genre, found.Tags.Single()));
         Assert.Equal(HttpStatusCode.BadRequest, (await client.GetAsync("/api/Audio/Search")).StatusCode);
     }
 
@@ -50,8 +51,9 @@ public class AudioTests : IClassFixture<AppFactory>
     public async Task GetFindsOneAudioOr404()
     {
         var client = await _factory.LoggedInClient();
-        var posted = await Post(client, "So What");
-        Assert.Equal("So What", (await client.GetFromJsonAsync<AudioDto>($"/api/Audio/{posted.Id}"))!.Title);
+        var posted = await Post(client, "So What", "live");
+        var audio = (await client.GetFromJsonAsync<AudioDto>($"/api/Audio/{posted.Id}"))!;
+        Assert.Equal(("So What", "Jazz", "live"), (audio.Title, audio.Genre, audio.Tags.Single()));
         var missing = await client.GetAsync("/api/Audio/9999");
         Assert.Equal(HttpStatusCode.NotFound, missing.StatusCode);
         Assert.Equal("Could not find audio with id 9999", await missing.Content.ReadAsStringAsync());
@@ -85,7 +87,8 @@ public class AudioTests : IClassFixture<AppFactory>
     {
         var client = await _factory.LoggedInClient();
         var posted = await Post(client, "Gone", "rock", "jazz");
-        Assert.Equal("Gone", (await (await client.DeleteAsync($"/api/Audio/{posted.Id}")).Content.ReadFromJsonAsync<AudioDto>())!.Title);
+        var deleted = (await (await client.DeleteAsync($"/api/Audio/{posted.Id}")).Content.ReadFromJsonAsync<AudioDto>())!;
+        Assert.Equal(("Gone", "Jazz", 2), (deleted.Title, deleted.Genre, deleted.Tags.Count));
         Assert.Equal(HttpStatusCode.NotFound, (await client.GetAsync($"/api/Audio/{posted.Id}")).StatusCode);
         using var scope = _factory.Services.CreateScope();
         Assert.False(scope.ServiceProvider.GetRequiredService<Exercise7Context>().AudioTags.Any(x => x.AudioId == posted.Id));

@@ -48,7 +48,7 @@ public class AudioController : ControllerBase
         try
         {
             // Matches titles containing the text anywhere, not only at the start.
-            var result = _dbContext.Audios.Where(x => x.Title.Contains(searchPart));
+            var result = _dbContext.Audios.Include(x => x.Genre).Include(x => x.AudioTags).ThenInclude(x => x.Tag).Where(x => x.Title.Contains(searchPart));
             var resultDto = AudioMapping.MapToBL(result);
             return Ok(resultDto);
         }
@@ -63,7 +63,7 @@ public class AudioController : ControllerBase
     {
         try
         {
-            var audio = _dbContext.Audios.FirstOrDefault(x => x.Id == id);
+            var audio = _dbContext.Audios.Include(x => x.Genre).Include(x => x.AudioTags).ThenInclude(x => x.Tag).FirstOrDefault(x => x.Id == id);
             if (audio == null) return NotFound($"Could not find audio with id {id}");
 
             var result = AudioMapping.MapToBL(audio);
@@ -151,7 +151,7 @@ public class AudioController : ControllerBase
     {
         try
         {
-            var audio = _dbContext.Audios.FirstOrDefault(x => x.Id == id);
+            var audio = _dbContext.Audios.Include(x => x.Genre).Include(x => x.AudioTags).ThenInclude(x => x.Tag).FirstOrDefault(x => x.Id == id);
             if (audio == null) return NotFound($"Could not find audio with id {id}");
             _dbContext.Audios.Remove(audio);
             // Remove only marks the entity for deletion, so its values are still readable for the

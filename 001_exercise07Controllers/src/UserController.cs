@@ -35,7 +35,7 @@ public class UserController : ControllerBase
             var user = new Models.User()
             {
                 Id = registerDto.Id,
-                Username = registerDto.Username,
+                Username = trimmedUsername,
                 PwdHash = pwdHash,
                 PwdSalt = pwdSalt,
                 FirstName = registerDto.FirstName,

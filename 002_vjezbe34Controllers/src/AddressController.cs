@@ -31,8 +31,11 @@ namespace vjezbe_3_4.Controllers
             if (street == null) return BadRequest();
             // New id is one above the current maximum, so ids removed from the end can be reused;
             // with an empty list this yields 1, e.g. ids {1,2} give 3.
-            street.Id = Streets.Select(x => x.Id).DefaultIfEmpty(0).Max() + 1;
-            Streets.Add(street);
+            lock (Streets)
+            {
+                street.Id = Streets.Select(x => x.Id).DefaultIfEmpty(0).Max() + 1;
+                Streets.Add(street);
+            }
             return CreatedAtAction(nameof(Get), new { id = street.Id }, street);
         }
 
@@ -53,7 +56,10 @@ namespace vjezbe_3_4.Controllers
         {
             var existing = Streets.FirstOrDefault(x => x.Id == id);
             if (existing == null) return NotFound();
-            Streets.Remove(existing);
+            lock (Streets)
+            {
+                Streets.Remove(existing);
+            }
             return Ok(existing);
         }
         /// <summary>
